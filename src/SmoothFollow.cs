@@ -1,0 +1,51 @@
+using UnityEngine;
+
+/// <summary>
+/// Chase camera that stays distance behind the target with damped yaw and height, always facing it.
+/// </summary>
+public class SmoothFollow : MonoBehaviour
+{
+    public Transform target;
+	public float distance = 10.0f;
+	public float height = 5.0f;
+    public float heightDamping = 2.0f;
+    public float rotationDamping = 3.0f;
+
+	[AddComponentMenu("Camera-Control/Smooth Follow")]
+	public void SetDist(){
+				// Collapses the follow distance to 1 unit, close behind the target.
+				distance = 1.0f;
+		}
+    void LateUpdate()
+    {
+        // Early out if we don't have a target
+        if (!target)
+            return;
+
+        // Calculate the current rotation angles
+        float wantedRotationAngle = target.eulerAngles.y;
+		float wantedHeight = target.position.y + height;
+
+        float currentRotationAngle = transform.eulerAngles.y;
+        float currentHeight = transform.position.y;
+
+        // Damp the rotation around the y-axis
+        currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.smoothDeltaTime*0.5f);
+
+        // Damp the height
+        currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
+        // Convert the angle into a rotation
+        Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
+
+        // Set the position of the camera on the x-z plane to:
+        // distance meters behind the target
+        transform.position = target.position;
+        // Offset uses only the damped yaw, so target pitch and roll don't move the camera.
+        transform.position -= currentRotation * Vector3.forward * distance;
+        // Set the height of the camera
+        transform.position = new Vector3(transform.position.x, currentHeight , transform.position.z);
+
+        // Always look at the target
+        transform.LookAt(target);
+    }
+}
