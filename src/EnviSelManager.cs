@@ -41,10 +41,10 @@ public class EnviSelManager : MonoBehaviour {
 		textTotCoins.text = PlayerPrefs.GetInt ("PREFS_TOT_COINS", 0).ToString ();
 		// First run only: writes the default unlock table and marks setup done so it is not
 		// rewritten.
-		int val = PlayerPrefs.GetInt (GameData.PREFS_IS_GARAGE_DONE, 0);
+		int val = PlayerPrefs.GetInt (GameData.PREFS_IS_ENVI_DONE, 0);
 		if (val == 0) {
 						DefSettings ();
-						PlayerPrefs.SetInt (GameData.PREFS_IS_GARAGE_DONE, 1);
+						PlayerPrefs.SetInt (GameData.PREFS_IS_ENVI_DONE, 1);
 				}
 		CheckUnlockStatusForAll ();
 	}
@@ -138,11 +138,11 @@ public class EnviSelManager : MonoBehaviour {
 	}
 
 	void DefSettings(){
-		// Every environment, including index 0, starts unlocked here.
+		// Only the first environment starts unlocked; the others are bought with coins.
 		bool [] unlockArray = new bool[GameData.NO_OF_GAMEMODES];
 		unlockArray [0] = true;
 		for(int i=1; i < GameData.NO_OF_GAMEMODES; i++){
-			unlockArray [i] = true;
+			unlockArray [i] = false;
 		}
 		PlayerPrefsX.SetBoolArray (GameData.PREFS_ENVI_UNLOCKEDSTATUS, unlockArray);
 	}

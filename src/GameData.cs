@@ -6,6 +6,17 @@ public class GameData : MonoBehaviour
 	public static string PREFS_MUSIC_STATE = "PREFS_MUSIC_STATE";
 	public static string PREFS_SOUND_STATE = "PREFS_SOUND_STATE";
 	public static string PREFS_IS_RATED = "PREFS_IS_RATED";
+	public static string PREFS_SFX_VOL = "PREFS_SFX_VOL";
+	public static string PREFS_BGM_VOL = "PREFS_BGM_VOL";
+	public static string PREFS_GRAPHICS_LEVEL = "PREFS_GRAPHICS_LEVEL";
+	public static string PREFS_TOT_COINS = "PREFS_TOT_COINS";
+	public static string PREFS_ENTRY_COUNT = "PREFS_ENTRY_COUNT";
+	public static string PREFS_CUR_VEHID = "PREFS_CUR_VEHID";
+	public static string PREFS_PLAYER_HISCORE_ONEWAY = "PREFS_PLAYER_HISCORE_ONEWAY";
+	public static string PREFS_PLAYER_HISCORE_TWOWAY = "PREFS_PLAYER_HISCORE_TWOWAY";
+	public static string PREFS_PLAYER_HISCORE_TIMER = "PREFS_PLAYER_HISCORE_TIMER";
+	public static string PREFS_CUR_INF_GAMEMODEID = "PREFS_CUR_INF_GAMEMODEID";
+	public static string PREFS_CUR_INF_CHALLENGETYPE = "PREFS_CUR_INF_CHALLENGETYPE";
 	
 	
 	/// <summary>
@@ -90,6 +101,7 @@ public class GameData : MonoBehaviour
 	
 
     public static string PREFS_IS_GARAGE_DONE="PREFS_IS_GARAGE_DONE";
+	public static string PREFS_IS_ENVI_DONE="PREFS_IS_ENVI_DONE";
 	public static string PREFS_VEH_COLOR="PREFS_VEH_COLOR";
 	public static string PREFS_VEH_UNLOCKEDSTATUS="PREFS_VEH_UNLOCKEDSTATUS";
 	public static string PREFS_ENVI_UNLOCKEDSTATUS="PREFS_ENVI_UNLOCKEDSTATUS";

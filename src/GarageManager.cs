@@ -155,12 +155,8 @@ public class GarageManager : MonoBehaviour {
 		if(curVehProp.isColorChangeable)
 			curVehProp.vehMaterial.mainTexture = curVehProp.vehTextures[currentColorId-1];
 
-		// The saved array is rebuilt from prefab defaults, so only the current car keeps its new
-		// color and colors picked for other cars revert to their defaults.
-		int[] arr = new int[PlayerVehicles.Length];
-		for(int i=0;i<PlayerVehicles.Length;i++){
-			arr[i] = PlayerVehicles[i].GetComponent<MyVehicleProp>().colorId;
-		}
+		// Only the current car's entry of the saved array changes; other cars keep their colors.
+		int[] arr = PlayerPrefsX.GetIntArray(GameData.PREFS_VEH_COLOR);
 		arr[currentVehId-1] = currentColorId;
 		PlayerPrefsX.SetIntArray(GameData.PREFS_VEH_COLOR,arr);
 	}
@@ -176,10 +172,7 @@ public class GarageManager : MonoBehaviour {
 		if(curVehProp.isColorChangeable)
 			curVehProp.vehMaterial.mainTexture = curVehProp.vehTextures[currentColorId-1];
 
-		int[] arr = new int[PlayerVehicles.Length];
-		for(int i=0;i<PlayerVehicles.Length;i++){
-			arr[i] = PlayerVehicles[i].GetComponent<MyVehicleProp>().colorId;
-		}
+		int[] arr = PlayerPrefsX.GetIntArray(GameData.PREFS_VEH_COLOR);
 		arr[currentVehId-1] = currentColorId;
 		PlayerPrefsX.SetIntArray(GameData.PREFS_VEH_COLOR,arr);
 

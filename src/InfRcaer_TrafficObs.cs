@@ -18,7 +18,7 @@ public class InfRcaer_TrafficObs : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		playerVeh = GameObject.FindGameObjectWithTag("Player");
-		gameManager = GameObject.FindGameObjectWithTag("Logic").GetComponent<InfRacer_GameManager>();
+		gameManager = GameObject.FindGameObjectWithTag("GameM").GetComponent<InfRacer_GameManager>();
 		if (!isStaticObs) {
 			// Integer overload of Random.Range excludes the max, so moving obstacles get a whole
 			// speed from 10 to 19.

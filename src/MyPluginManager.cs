@@ -303,10 +303,10 @@ public class MyPluginManager : MonoBehaviour
 	/// </summary>
 	public static void UpdateCoins(int coins)
 	{
-		int currCoins=PlayerPrefs.GetInt("PREFS_TOT_CASH",0);
+		int currCoins=PlayerPrefs.GetInt(GameData.PREFS_TOT_COINS,0);
 
 		currCoins=currCoins+coins;
 
-		PlayerPrefs.SetInt("PREFS_TOT_CASH",currCoins);
+		PlayerPrefs.SetInt(GameData.PREFS_TOT_COINS,currCoins);
 	}
 }
