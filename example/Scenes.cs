@@ -88,9 +88,10 @@ public static class Scenes
 			Engine.AddResource("MyCar" + id, Car(id, carNames[id - 1], prices[id - 1], spark));
 		for (int i = 1; i <= 2; i++)
 			Engine.AddResource("Traffic/TrafficCar" + i, Traffic());
+		string[] envis = { "City", "Desert", "Snow" };
 		for (int envi = 1; envi <= 3; envi++)
 			for (int i = 1; i <= 4; i++)
-				Engine.AddResource("MyEnvi" + envi + "/Road" + i, Chunk(i % 2 == 0));
+				Engine.AddResource("MyEnvi" + envi + "/" + envis[envi - 1] + i, Chunk(i % 2 == 0));
 	}
 
 	static GameObject Car(int id, string carName, int price, GameObject spark)

@@ -1,6 +1,6 @@
 // Stand-in for the ads part of the Android native plugin (AdMob banners, interstitials and rewarded
-// video). Ads are not rebuilt: a banner keeps whether it is shown, and every call logs what would
-// be shown.
+// video). Ads are not rebuilt: a banner is created hidden and keeps whether it is shown, and every
+// call logs what would be shown.
 using System;
 using UnityEngine;
 
@@ -42,7 +42,7 @@ public class AndroidAdMob
 
 	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size)
 	{
-		Banner = new GoogleMobileAdBanner { id = ++lastBannerId, anchor = anchor, IsVisible = true };
+		Banner = new GoogleMobileAdBanner { id = ++lastBannerId, anchor = anchor };
 		Debug.Log("Ad: banner " + Banner.id + " created at " + anchor);
 		return Banner;
 	}
