@@ -70,7 +70,7 @@ public class EnviTests : Play
 	}
 
 	[Fact]
-	public void EnvironmentsAndGarageOpenInEitherOrder()
+	public void EnvironmentsOpenAfterTheGarage()
 	{
 		Load(GameData.SCENE_GARAGE);
 		Load(GameData.SCENE_ENVI);
@@ -80,7 +80,7 @@ public class EnviTests : Play
 	}
 
 	[Fact]
-	public void GarageThenEnvironmentsAfterAFreshStart()
+	public void GarageOpensAfterTheEnvironments()
 	{
 		Load(GameData.SCENE_ENVI);
 		Load(GameData.SCENE_GARAGE);
