@@ -27,7 +27,7 @@ namespace SA.Common.Models
 
 public class GoogleProductTemplate
 {
-	public string SKU, Title, OriginalJson, LocalizedPrice, PriceCurrencyCode;
+	public string Title, OriginalJson, LocalizedPrice, PriceCurrencyCode;
 	public bool IsOpen;
 }
 
@@ -66,11 +66,7 @@ public class AndroidInAppPurchaseManager
 	}
 }
 
-public class AN_PackageCheckResult
-{
-	public string packageName;
-	public bool IsSucceeded;
-}
+public class AN_PackageCheckResult { }
 
 public static class AndroidNativeUtility
 {

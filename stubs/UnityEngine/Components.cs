@@ -63,12 +63,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material material;
-		public bool enabled = true;
 	}
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite;
 		public Color color = Color.white;
 	}
 

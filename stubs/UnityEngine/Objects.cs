@@ -136,7 +136,6 @@ namespace UnityEngine
 			components.Add(c);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -146,12 +145,11 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			active = value;
 			if (!was && activeInHierarchy && !Engine.loading && !asset) Engine.Wake(this);
-			if (was && !activeInHierarchy) Engine.StopRoutines(this);
+			if (was && !activeInHierarchy) Engine.StopRoutines();
 		}
 
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-		public Component GetComponent(Type t) { return components.FirstOrDefault(t.IsInstanceOfType); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -185,7 +183,6 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) { return Live().FirstOrDefault(g => g.name == name); }
 		public static GameObject FindGameObjectWithTag(string tag) { return Live().FirstOrDefault(g => g.tag == tag); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Live().Where(g => g.tag == tag).ToArray(); }
 	}
 
@@ -199,7 +196,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public bool CompareTag(string t) { return gameObject.CompareTag(t); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component

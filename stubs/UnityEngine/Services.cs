@@ -53,7 +53,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteAll() { prefs.Clear(); }
 	}
 
@@ -117,7 +116,5 @@ namespace UnityEngine.SceneManagement
 
 		/// <summary>The host's builder for a scene: it creates the scene's objects and wires their fields.</summary>
 		public static void Register(string sceneName, Action build) { builders[sceneName] = build; }
-
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
 	}
 }
