@@ -25,25 +25,26 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original)
+		public static Object Instantiate(Object original) { return Copy(original, null, Quaternion.identity); }
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Copy(original, position, rotation); }
+
+		/// <summary>Copies the tree, placed where asked before its scripts wake, as Unity does.</summary>
+		static Object Copy(Object original, Vector3? position, Quaternion rotation)
 		{
 			GameObject src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = Clone(src, null, map);
 			copy.name = src.name + "(Clone)";
+			if (position.HasValue)
+			{
+				copy.transform.position = position.Value;
+				copy.transform.rotation = rotation;
+			}
 			foreach (var pair in map)
 				if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
 			if (!Engine.loading) Engine.Wake(copy);
 			return map[original];
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
 		}
 
 		static GameObject Clone(GameObject src, Transform parent, Dictionary<Object, Object> map)
