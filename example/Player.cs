@@ -45,7 +45,6 @@ public static class Player
 	public static string Do(string line)
 	{
 		string[] w = line.Trim().Split(' ', 4, StringSplitOptions.RemoveEmptyEntries);
-		if (w.Length == 0 || w[0].StartsWith("#")) return "";
 		switch (w[0])
 		{
 			case "tap":
