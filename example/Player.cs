@@ -76,14 +76,14 @@ public static class Player
 				Wait(0.1f);
 				break;
 			case "show":
-				return Show();
+				return w.Length > 1 ? Show(w[1]) : Show();
 			default:
 				throw new ArgumentException("unknown command " + w[0]);
 		}
 		return "";
 	}
 
-	/// <summary>The scene's name, its active panels, every active text with what it says, and the saved prefs.</summary>
+	/// <summary>The scene's name, its active panels, the graphics quality and fog, the active cameras, every active text with what it says, and the saved prefs.</summary>
 	public static string Show()
 	{
 		var live = Engine.Objects.Where(g => g.activeInHierarchy).ToArray();
@@ -91,7 +91,38 @@ public static class Player
 		var texts = live.SelectMany(g => g.GetComponents<Text>().Select(t => g.name + ": " + t.text)
 			.Concat(g.GetComponents<TextMesh>().Select(t => g.name + ": " + t.text)));
 		var prefs = Engine.SavedPrefs.Select(p => p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
-		return "scene: " + Application.loadedLevelName + "\npanels: " + panels + string.Concat(texts.Select(t => "\n  " + t))
+		string cameras = string.Join(" ", live.Where(g => g.GetComponents<Camera>().Any(c => c.enabled)).Select(g => g.name));
+		return "scene: " + Application.loadedLevelName + "\npanels: " + panels
+			+ "\ngraphics: " + QualitySettings.names[QualitySettings.GetQualityLevel()] + ", fog " + (RenderSettings.fog ? "on" : "off")
+			+ "\ncameras: " + cameras + string.Concat(texts.Select(t => "\n  " + t))
 			+ "\nprefs:" + string.Concat(prefs.Select(p => "\n  " + p));
+	}
+
+	/// <summary>The first live object of that name, active or not: where it is and what its engine components show or play.</summary>
+	public static string Show(string name)
+	{
+		GameObject g = Engine.Objects.FirstOrDefault(o => o.name == name) ?? throw new ArgumentException("no object named " + name);
+		string shown = g.name + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position;
+		foreach (Component c in g.GetComponents<Component>())
+		{
+			string line = c switch
+			{
+				Text t => "Text: " + t.text,
+				TextMesh t => "TextMesh: " + t.text,
+				Slider s => "Slider: " + s.value.ToString(CultureInfo.InvariantCulture),
+				Image i => "Image: sprite " + (i.sprite != null ? i.sprite.name : "none") + ", " + i.color,
+				SpriteRenderer r => "SpriteRenderer: " + r.color,
+				AudioSource a => "AudioSource: clip " + (a.clip != null ? a.clip.name : "none") + (a.isPlaying ? ", playing" : ", not playing")
+					+ string.Format(CultureInfo.InvariantCulture, ", volume {0:0.##}, pitch {1:0.##}", a.volume, a.pitch)
+					+ ", last started " + (a.lastPlayed != null ? a.lastPlayed.name : "none"),
+				Camera cam => "Camera: " + (cam.enabled ? "on" : "off"),
+				Animation a => "Animation: " + a.state,
+				Animator a => "Animator: " + a.state,
+				CanvasGroup cg => "CanvasGroup: alpha " + cg.alpha.ToString(CultureInfo.InvariantCulture),
+				_ => null
+			};
+			if (line != null) shown += "\n  " + line;
+		}
+		return shown;
 	}
 }

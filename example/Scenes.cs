@@ -339,6 +339,7 @@ public static class Scenes
 		gm.RearCam.AddComponent<SmoothFollow>();
 		gm.PlayerVFXObj = Obj("PlayerVFX");
 		for (int i = 0; i < 5; i++) gm.PlayerVFXObj.AddComponent<AudioSource>();
+		gm.PlayerVFXObj.GetComponents<AudioSource>()[2].clip = Asset<AudioClip>("Crash");
 		gm.brakeClip = Asset<AudioClip>("Brake");
 		gm.hornClip = Asset<AudioClip>("Horn");
 		gm.closeCallsClip = Asset<AudioClip>("CloseCall");
