@@ -333,7 +333,7 @@ public class GarageManager : MonoBehaviour {
 	}
 
 	public void OnGarageBackClicked(){
-		Application.LoadLevel(GameData.SCENE_LOADING_LEVEL);
+		Application.LoadLevel(GameData.SCENE_HOME);
 	}
 
 

@@ -26,12 +26,11 @@ public class Ghost : MonoBehaviour {
 	void Update () {
 		if(isFound){
 			if(ghostView[1].activeSelf){
-				// The lerp target adds the full position to itself, so the sideways drift grows
-				// with distance from the origin.
-				transform.position = Vector3.Lerp(transform.position,transform.position + new Vector3(transform.position.x+10,transform.position.y,transform.position.z),Time.deltaTime*0.1f);
+				// Drifts slowly sideways toward a point 10 units off.
+				transform.position = Vector3.Lerp(transform.position,new Vector3(transform.position.x+10,transform.position.y,transform.position.z),Time.deltaTime*0.1f);
 			}
 			else if(ghostView[2].activeSelf){
-				transform.position = Vector3.Lerp(transform.position,transform.position + new Vector3(transform.position.x-10,transform.position.y,transform.position.z),Time.deltaTime*0.1f);
+				transform.position = Vector3.Lerp(transform.position,new Vector3(transform.position.x-10,transform.position.y,transform.position.z),Time.deltaTime*0.1f);
 			}
 			
 			// Scrolls backward at the game's road speed so the ghost seems fixed to the road.

@@ -229,7 +229,8 @@ public class InfRacer_Car4W : MonoBehaviour {
 		{
 			// A ±0.1 dead zone on the filtered tilt picks the roll sign. The yaw target uses the
 			// raw tilt: 2*10*x, so up to 20 degrees at x = 1.
-			if (LowPassFilterAccelerometer ().x > 0.1f) {				// if player's accelerometer value is greater than 0.1 then
+			float filteredTiltX = LowPassFilterAccelerometer ().x;
+			if (filteredTiltX > 0.1f) {				// if player's accelerometer value is greater than 0.1 then
 
 				// Quaternion from the direction
 				CarBody.transform.localRotation = Quaternion.Slerp(CarBody.transform.localRotation,
@@ -238,7 +239,7 @@ public class InfRacer_Car4W : MonoBehaviour {
 
 			} 
 
-			else if(LowPassFilterAccelerometer().x < -0.1f){			// if player's accelerometer value is less than negative 0.1 then
+			else if(filteredTiltX < -0.1f){			// if player's accelerometer value is less than negative 0.1 then
 
 
 				// Quaternion from the direction

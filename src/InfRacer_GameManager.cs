@@ -271,7 +271,7 @@ public class InfRacer_GameManager : MonoBehaviour
 				// array needs at least 4 entries. Two-lane modes need TwoLanePoints to have at
 				// least 2.
 				playerVeh.GetComponent<InfRacer_Car4W> ().sideTargetPoint = TwoLanePoints [1];
-			} else if (gameModes == InfiniteRacer_GameModes.City4Lane || gameModes == InfiniteRacer_GameModes.Desert4Lane) {
+			} else if (gameModes == InfiniteRacer_GameModes.City4Lane || gameModes == InfiniteRacer_GameModes.Desert4Lane || gameModes == InfiniteRacer_GameModes.Snow) {
 				playerVeh.GetComponent<InfRacer_Car4W> ().sideTargetPoint = LanePoints [3];
 			}
 
@@ -879,7 +879,7 @@ public class InfRacer_GameManager : MonoBehaviour
 		yield return new WaitForSeconds (2.0f);
 		PopupInfoPanel.GetComponent<Animator> ().CrossFade ("InfoBottomPanelDown", 1f);
 		yield return new WaitForSeconds (2.0f);
-		PopupInfoPanel.gameObject.SetActive (true);
+		PopupInfoPanel.gameObject.SetActive (false);
 	}
 
 	public void UpdateCloseCalls (Vector3 ccPos)
@@ -893,7 +893,7 @@ public class InfRacer_GameManager : MonoBehaviour
 				TextCloseCalls.text = "+10";
 				closeCalls = closeCalls + 10;
 			}
-			Vector2 screenPos = DriverCam.GetComponent<Camera> ().WorldToViewportPoint (ccPos);
+			Vector2 screenPos = (DriverCam.activeSelf ? DriverCam : RearCam.activeSelf ? RearCam : TopCam).GetComponent<Camera> ().WorldToViewportPoint (ccPos);
 
 			// Converts a viewport position (0 to 1) into canvas units centred on the middle. On an
 			// 800-wide canvas, x 0.75 becomes 600 - 400 = 200.

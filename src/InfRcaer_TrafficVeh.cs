@@ -142,7 +142,8 @@ public class InfRcaer_TrafficVeh : MonoBehaviour {
 						targetXPos = gameManager.LanePoints [2];
 					}
 			} else if (initXPos == gameManager.LanePoints [2]) {
-					targetXPos = gameManager.LanePoints [2];
+					indicators[0].SetActive(true);
+					targetXPos = gameManager.LanePoints [1];
 			}
 			
 			float t = 0;

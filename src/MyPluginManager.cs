@@ -26,14 +26,19 @@ public class MyPluginManager : MonoBehaviour
 
 	
 	/// <summary>
-	/// Kept across scenes; the first instance becomes the shared one, and the purchase flags are
-	/// read from saved preferences.
+	/// Kept across scenes; the first instance becomes the shared one and a later one is destroyed.
+	/// The purchase flags are read from saved preferences.
 	/// </summary>
 	void Awake () 
 	{
 		if (instance == null) 
 		{
 			instance = this;
+		}
+		else
+		{
+			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad(this);
 
@@ -199,8 +204,10 @@ public class MyPluginManager : MonoBehaviour
 
 	public void BannerRefresh()
 	{
-		// Throws if no banner was created.
-		banner1.Refresh();
+		if(banner1!=null)
+		{
+			banner1.Refresh();
+		}
 	}
 
 	private void BannerDestrouy()

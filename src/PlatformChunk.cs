@@ -57,8 +57,7 @@ public class PlatformChunk : MonoBehaviour {
 						StartCoroutine(EnableObjects());
 				}
 		ResetSignal ();
-		// The enumerator is created once and reused, so ChangeSignal can start it only once per
-		// chunk.
+		// ChangeSignal makes a fresh one each time the car enters, so a reused chunk flips again.
 		couroutine = SignalOnOff ();
 	}
 	
@@ -106,6 +105,7 @@ public class PlatformChunk : MonoBehaviour {
 						return;
 				}
 		gameManager.ShowTrafficPanel ();
+		couroutine = SignalOnOff ();
 		StartCoroutine (couroutine); 
 	}
 

@@ -10,13 +10,18 @@ public class SFXManager : MonoBehaviour
 	private float myVol=1;
 
 	/// <summary>
-	/// Kept across scene loads; the first instance becomes the shared one.
+	/// Kept across scene loads; the first instance becomes the shared one and a later one is destroyed.
 	/// </summary>
 	void Awake () 
 	{
 		if (instance == null) 
 		{
 			instance = this;
+		}
+		else
+		{
+			Destroy(gameObject);
+			return;
 		}
 		DontDestroyOnLoad(this);
 

@@ -18,7 +18,7 @@ public class Skid : MonoBehaviour
 	{
 		// Moves the mark backward at the game's speed so it seems to stay on the road while the
 		// car holds position.
-		transform.Translate(-Vector3.forward*gameManager.speed*Time.fixedDeltaTime*gameManager.accelFactor);
+		transform.Translate(-Vector3.forward*gameManager.speed*Time.deltaTime*gameManager.accelFactor);
 
 	}
 

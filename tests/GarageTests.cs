@@ -108,5 +108,8 @@ public class GarageTests : Play
 		Load(GameData.SCENE_GARAGE);
 		Do("tap GarageManager LoadHome");
 		Assert.Equal(GameData.SCENE_HOME, Application.loadedLevelName);
+		Load(GameData.SCENE_GARAGE);
+		Do("tap GarageManager OnGarageBackClicked");
+		Assert.Equal(GameData.SCENE_HOME, Application.loadedLevelName);
 	}
 }

@@ -16,6 +16,12 @@ public class MenuTests : Play
 		Assert.Single(All("bgm"));
 		Assert.Single(All("sfx"));
 		Assert.Single(All("plug"));
+		int banner = AndroidAdMob.Client.Banner.id;
+		Load(Scenes.First);
+		Assert.Equal(banner, AndroidAdMob.Client.Banner.id);
+		Assert.Single(All("bgm"));
+		Assert.Single(All("sfx"));
+		Assert.Single(All("plug"));
 	}
 
 	[Fact]
