@@ -73,6 +73,8 @@ public class GarageTests : Play
 		Do("tap PrevVehicle OnClick");
 		Assert.Equal("CoupeBlue", Paint);
 		Assert.Equal("2,2,1", PlayerPrefs.GetString(GameData.PREFS_VEH_COLOR));
+		Do("tap NextVehicle OnClick", "tap GarageManager ApplyPrevColor");
+		Assert.Equal("2,1,1", PlayerPrefs.GetString(GameData.PREFS_VEH_COLOR));
 	}
 
 	[Fact]
